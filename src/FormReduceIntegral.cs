@@ -60,7 +60,7 @@ namespace Enhancement
             _Vip = vip;
         }
         private WebServiceRegentModule _RegentModule = new WebServiceRegentModule();
-        private WebServiceRegentGeneric regentGeneric = new WebServiceRegentGeneric();
+        private WebServiceRegentGeneric _RegentGeneric = new WebServiceRegentGeneric();
         private bool _IsByVipGrade = false;
         private string _Vip;
         private DataSet _DsMapping;
@@ -124,7 +124,7 @@ namespace Enhancement
 
             // When the option is "1", the member's password is checked first. Cancelling that
             // check leaves this dialog open.
-            if (regentGeneric.GetOptions("IntegralByPwd").Trim() == "1")
+            if (_RegentGeneric.GetOptions("IntegralByPwd").Trim() == "1")
             {
                 FormVerifyVip frm = new FormVerifyVip(_Vip);
                 if (frm.ShowDialog() == DialogResult.Cancel)
