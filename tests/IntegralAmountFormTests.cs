@@ -121,8 +121,7 @@ namespace Enhancement.Tests
                 Assert.Equal("500//淮海路店/S02", Rows(form)[4]);
                 Assert.False(Type(grid, 4, "Integral", "100"));
                 Assert.True(grid.IsCurrentCellInEditMode);
-                Assert.Equal("积分不能重复！", grid.Rows[4].ErrorText);
-                Assert.Equal(new[] { "选择组织", "重复的积分+组织", "选择组织" }, ui.Said);
+                Assert.Equal(new[] { "选择组织", "重复的积分+组织", "选择组织", "积分不能重复！" }, ui.Said);
                 grid.CancelEdit();
                 form.Close();
             });

@@ -379,16 +379,19 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         private void Grid_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            // Only a value typed into an open editor is validated; an invalid one keeps the editor
-            // open and shows the error on the row.
+            // Only a value typed into an open editor is validated; an invalid one shows its error and
+            // keeps the editor open.
             if (!GridControl.IsCurrentCellInEditMode || ValidatingEditor == null)
             {
                 return;
             }
             BaseContainerValidateEditorEventArgs args = new BaseContainerValidateEditorEventArgs(e.FormattedValue);
             ValidatingEditor(this, args);
-            GridControl.Rows[e.RowIndex].ErrorText = args.Valid ? "" : args.ErrorText;
-            e.Cancel = !args.Valid;
+            if (!args.Valid)
+            {
+                MessageBox.Show(args.ErrorText, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                e.Cancel = true;
+            }
         }
     }
 }

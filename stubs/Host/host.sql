@@ -1,5 +1,4 @@
 -- Stand-in for the host's database: the host tables this plug-in reads, in their plainest form, with a small sample.
-SET client_min_messages = warning;
 DROP TABLE IF EXISTS RightOrganization, Vip, PosCheck, WrapCheck, Options, UserRight, Captions;
 
 -- Organizations; a shop is an organization, and a point of sale's ShopID is its ID.

@@ -2,6 +2,7 @@
 // plug-in functions the user may use, and opens the form that replaces a host module.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -21,6 +22,12 @@ namespace HostExample
                 Console.WriteLine("HostExample.exe PLUGIN USER [MODULE [SHOP MEMBER POINTS-USED-BY-EXCHANGE]]");
                 return 2;
             }
+            // The plug-in's own libraries are looked up beside it, whatever version it names.
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                string path = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(args[0])), new AssemblyName(e.Name).Name + ".dll");
+                return File.Exists(path) ? Assembly.LoadFrom(path) : null;
+            };
             Assembly plugin = Assembly.LoadFrom(args[0]);
             GlobalObject.UserID = args[1];
             foreach (string text in Menu(plugin))
