@@ -13,12 +13,6 @@ namespace DevExpress.XtraBars
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item)
-        {
-            Item = item;
-        }
-
-        public BarItem Item { get; private set; }
     }
 
     public class BarItem : ToolStripButton
@@ -42,7 +36,7 @@ namespace DevExpress.XtraBars
             base.OnClick(e);
             if (ItemClick != null)
             {
-                ItemClick(this, new ItemClickEventArgs(this));
+                ItemClick(this, new ItemClickEventArgs());
             }
         }
     }

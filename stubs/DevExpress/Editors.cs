@@ -46,28 +46,19 @@ namespace DevExpress.XtraEditors.Controls
 
     public class EditorButton
     {
-        public EditorButton() : this(ButtonPredefines.Ellipsis)
+        public EditorButton()
         {
         }
 
         public EditorButton(ButtonPredefines kind)
         {
-            Kind = kind;
         }
-
-        public ButtonPredefines Kind { get; private set; }
     }
 
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
 
     public class ButtonPressedEventArgs : EventArgs
     {
-        public ButtonPressedEventArgs(EditorButton button)
-        {
-            Button = button;
-        }
-
-        public EditorButton Button { get; private set; }
     }
 
     public delegate void BaseContainerValidateEditorEventHandler(object sender, BaseContainerValidateEditorEventArgs e);
@@ -166,7 +157,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             if (ButtonClick != null)
             {
-                ButtonClick(sender, new ButtonPressedEventArgs(Buttons.Count > 0 ? Buttons[0] : new EditorButton()));
+                ButtonClick(sender, new ButtonPressedEventArgs());
             }
         }
     }

@@ -287,7 +287,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             get
             {
-                return GridControl.CurrentCell == null ? null : new GridColumn(GridControl.Columns[GridControl.CurrentCell.ColumnIndex]);
+                return GridControl.CurrentCell == null ? null : new GridColumn(GridControl.CurrentCell.OwningColumn);
             }
             set
             {
