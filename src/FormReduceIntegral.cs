@@ -126,10 +126,12 @@ namespace Enhancement
             // check leaves this dialog open.
             if (_RegentGeneric.GetOptions("IntegralByPwd").Trim() == "1")
             {
-                FormVerifyVip frm = new FormVerifyVip(_Vip);
-                if (frm.ShowDialog() == DialogResult.Cancel)
+                using (FormVerifyVip frm = new FormVerifyVip(_Vip))
                 {
-                    return;
+                    if (frm.ShowDialog() == DialogResult.Cancel)
+                    {
+                        return;
+                    }
                 }
             }
 
@@ -244,9 +246,8 @@ namespace Enhancement
                 {
                     _amount = _amount + Math.Floor(t) * amount;
                     integral1 = integral1 - Math.Floor(t) * _integral;
-                    // In grade mode the spin edit is hidden, so only the first tier that fits is
-                    // counted.
-                    if (!seReduceIntegral.Visible)
+                    // In grade mode only the first tier that fits is counted.
+                    if (_IsByVipGrade)
                     {
                         break;
                     }

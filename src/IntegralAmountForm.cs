@@ -153,6 +153,7 @@ namespace Enhancement
                 }
             }
             frm.Close();
+            frm.Dispose();
             #endregion
         }
 
@@ -242,7 +243,7 @@ namespace Enhancement
             {
                 drArr = _dtMain.Select(string.Format("OrganizationID = '{0}' and Integral = '{1}' ", gridView1.GetFocusedRowCellValue("OrganizationID"),ConvertService.ConvertToDecimal(e.Value) ));
 
-                if (drArr.Length > 0)
+                if (drArr.Any(dr => dr != gridView1.GetFocusedDataRow()))
                 {
                     e.Valid = false;
                     e.ErrorText = "积分不能重复！";
@@ -264,16 +265,18 @@ namespace Enhancement
         /// </summary>
         public static void DeleteEmptyRow(DataTable soureDt)
         {
-            // The loop runs backwards so that RemoveAt does not shift rows not yet visited.
+            // The loop runs backwards so that deleting a new row, which removes it, does not shift
+            // rows not yet visited.
             for (int i = soureDt.Rows.Count - 1; i >= 0; i--)
             {
                 // Deleted rows are skipped because reading their values throws.
                 if (soureDt.Rows[i].RowState != DataRowState.Deleted)
                 {
-                    // A row is removed when its first or second column converts to zero.
+                    // A row is deleted when its first or second column converts to zero; a loaded
+                    // row stays marked deleted, so the save removes it from the table.
                     if (ConvertService.ConvertToDecimal(soureDt.Rows[i][0])== 0 || ConvertService.ConvertToDecimal(soureDt.Rows[i][1]) == 0)
                     {
-                        soureDt.Rows.RemoveAt(i);
+                        soureDt.Rows[i].Delete();
                     }
                 }
             }

@@ -140,7 +140,15 @@ namespace Enhancement.Tests
                 form.Close();
                 form = Open("001");
                 Assert.Equal(new[] { "500/30/总部/01", "1000/70/南京路店/S01", "100/6/淮海路店/S02" }, Rows(form));
-                Assert.Equal(new[] { "保存成功！" }, ui.Said);
+
+                // A loaded row zeroed as the only change is deleted too.
+                Ui.Click(form, Edit);
+                Assert.True(Type(Grid(form), 0, "Integral", "0"));
+                Ui.Click(form, Save);
+                form.Close();
+                form = Open("001");
+                Assert.Equal(new[] { "1000/70/南京路店/S01", "100/6/淮海路店/S02" }, Rows(form));
+                Assert.Equal(new[] { "保存成功！", "保存成功！" }, ui.Said);
                 form.Close();
             });
         }
