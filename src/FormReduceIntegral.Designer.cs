@@ -337,7 +337,7 @@ namespace Enhancement
             this.MinimizeBox = false;
             this.Name = "FormReduceIntegral";
             this.Text = "抵减积分";
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.PosCheckWork_FormClosed);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormReduceIntegral_FormClosed);
             this.Load += new System.EventHandler(this.FormReduceIntegral_Load);
             ((System.ComponentModel.ISupportInitialize)(this.panelRegent1)).EndInit();
             this.panelRegent1.ResumeLayout(false);

@@ -301,7 +301,7 @@ namespace Enhancement
             _PrevControl = this.ActiveControl;
         }
 
-        private void PosCheckWork_FormClosed(object sender, FormClosedEventArgs e)
+        private void FormReduceIntegral_FormClosed(object sender, FormClosedEventArgs e)
         {
             // The keyboard is a separate top-most form, so it is closed together with this dialog.
             if (frmScreenKeyboard != null && !frmScreenKeyboard.IsDisposed) frmScreenKeyboard.Close();

@@ -104,7 +104,7 @@ namespace Enhancement
             this.Name = "IntegralAmountForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "积分金额对应设置";
-            this.Load += new System.EventHandler(this.VipGradeForm_Load);
+            this.Load += new System.EventHandler(this.IntegralAmountForm_Load);
             this.Controls.SetChildIndex(this.devGridControl1, 0);
             ((System.ComponentModel.ISupportInitialize)(this.popupMenuContext)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.devGridControl1)).EndInit();

@@ -60,7 +60,7 @@ namespace Enhancement
         /// <summary>
         /// 窗体加载事件
         /// </summary>
-        private void VipGradeForm_Load(object sender, EventArgs e)
+        private void IntegralAmountForm_Load(object sender, EventArgs e)
         {
             // The toolbar must exist before SetControlsState, which calls _BarManager and would
             // otherwise hit a null reference.
