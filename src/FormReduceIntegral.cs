@@ -230,22 +230,22 @@ namespace Enhancement
         private decimal ExchangeIntegralToAmountOld(decimal integral)
         {
             DataRow dr;
-            decimal t = new decimal(0);
-            decimal _amount = new decimal(0);
-            decimal amount = new decimal(0);
-            decimal _integral = new decimal(0);
-            decimal integral1 = integral;
+            decimal times = new decimal(0);
+            decimal result = new decimal(0);
+            decimal tierAmount = new decimal(0);
+            decimal tierIntegral = new decimal(0);
+            decimal restIntegral = integral;
             //从最大的开始算
             for (int i = _DsMapping.Tables[0].Rows.Count - 1; i >= 0; i--)
             {
                 dr = _DsMapping.Tables[0].Rows[i];
-                amount = dr["Amount"].ConvertToDecimal();
-                _integral = dr["Integral"].ConvertToDecimal();
-                t = integral1 / _integral;
-                if (t >= 1)
+                tierAmount = dr["Amount"].ConvertToDecimal();
+                tierIntegral = dr["Integral"].ConvertToDecimal();
+                times = restIntegral / tierIntegral;
+                if (times >= 1)
                 {
-                    _amount = _amount + Math.Floor(t) * amount;
-                    integral1 = integral1 - Math.Floor(t) * _integral;
+                    result = result + Math.Floor(times) * tierAmount;
+                    restIntegral = restIntegral - Math.Floor(times) * tierIntegral;
                     // In grade mode only the first tier that fits is counted.
                     if (_IsByVipGrade)
                     {
@@ -253,7 +253,7 @@ namespace Enhancement
                     }
                 }
             }
-            return _amount;
+            return result;
         }
         /// <summary>
         /// Uses the rate of the largest tier not above the points and applies it to all the points.
@@ -264,18 +264,17 @@ namespace Enhancement
         {
             DataRow dr;
             decimal result = new decimal(0);
-            decimal cost = new decimal(0);
-            decimal gift = new decimal(0);
-            decimal BillIntegral = integral;
+            decimal tierAmount = new decimal(0);
+            decimal tierIntegral = new decimal(0);
             //从最大的开始算
             for (int i = _DsMapping.Tables[0].Rows.Count - 1; i >= 0; i--)
             {
                 dr = _DsMapping.Tables[0].Rows[i];
-                cost = dr["Amount"].ConvertToDecimal();
-                gift = dr["Integral"].ConvertToDecimal();
-                if (BillIntegral >= gift)
+                tierAmount = dr["Amount"].ConvertToDecimal();
+                tierIntegral = dr["Integral"].ConvertToDecimal();
+                if (integral >= tierIntegral)
                 {
-                    result = BillIntegral * (cost / gift);
+                    result = integral * (tierAmount / tierIntegral);
                     result = Math.Round(result, 2);
                     break;
                 }

@@ -263,20 +263,20 @@ namespace Enhancement
         /// <summary>
         /// 删除空数据
         /// </summary>
-        public static void DeleteEmptyRow(DataTable soureDt)
+        public static void DeleteEmptyRow(DataTable sourceDt)
         {
             // The loop runs backwards so that deleting a new row, which removes it, does not shift
             // rows not yet visited.
-            for (int i = soureDt.Rows.Count - 1; i >= 0; i--)
+            for (int i = sourceDt.Rows.Count - 1; i >= 0; i--)
             {
                 // Deleted rows are skipped because reading their values throws.
-                if (soureDt.Rows[i].RowState != DataRowState.Deleted)
+                if (sourceDt.Rows[i].RowState != DataRowState.Deleted)
                 {
                     // A row is deleted when its first or second column converts to zero; a loaded
                     // row stays marked deleted, so the save removes it from the table.
-                    if (ConvertService.ConvertToDecimal(soureDt.Rows[i][0])== 0 || ConvertService.ConvertToDecimal(soureDt.Rows[i][1]) == 0)
+                    if (ConvertService.ConvertToDecimal(sourceDt.Rows[i][0])== 0 || ConvertService.ConvertToDecimal(sourceDt.Rows[i][1]) == 0)
                     {
-                        soureDt.Rows[i].Delete();
+                        sourceDt.Rows[i].Delete();
                     }
                 }
             }
