@@ -64,7 +64,7 @@ namespace Enhancement
         private bool _IsByVipGrade = false;
         private string _Vip;
         private DataSet _DsMapping;
-        private decimal _IntegralUsedByExchange = new decimal(0);
+        private decimal _IntegralUsedByExchange = 0;
         private void SetFormCaption()
         {
             this.Text = GetCaption("FormReduceIntegral");
@@ -230,10 +230,10 @@ namespace Enhancement
         private decimal ExchangeIntegralToAmountOld(decimal integral)
         {
             DataRow dr;
-            decimal times = new decimal(0);
-            decimal result = new decimal(0);
-            decimal tierAmount = new decimal(0);
-            decimal tierIntegral = new decimal(0);
+            decimal times = 0;
+            decimal result = 0;
+            decimal tierAmount = 0;
+            decimal tierIntegral = 0;
             decimal restIntegral = integral;
             //从最大的开始算
             for (int i = _DsMapping.Tables[0].Rows.Count - 1; i >= 0; i--)
@@ -263,9 +263,9 @@ namespace Enhancement
         private decimal ExchangeIntegralToAmount(decimal integral)
         {
             DataRow dr;
-            decimal result = new decimal(0);
-            decimal tierAmount = new decimal(0);
-            decimal tierIntegral = new decimal(0);
+            decimal result = 0;
+            decimal tierAmount = 0;
+            decimal tierIntegral = 0;
             //从最大的开始算
             for (int i = _DsMapping.Tables[0].Rows.Count - 1; i >= 0; i--)
             {
@@ -309,7 +309,7 @@ namespace Enhancement
 
         private void seReduceIntegral_EditValueChanged(object sender, EventArgs e)
         {
-            decimal amount = new decimal(0);
+            decimal amount = 0;
             if (_RegentGeneric.GetOptions("ExchangeIntegralType") == "1")
             {
                 amount = ExchangeIntegralToAmountOld(seReduceIntegral.Value);
@@ -323,7 +323,7 @@ namespace Enhancement
 
         private void cboReduceIntegral_EditValueChanged(object sender, EventArgs e)
         {
-            decimal amount = new decimal(0);
+            decimal amount = 0;
             if (_RegentGeneric.GetOptions("ExchangeIntegralType") == "1")
             {
                 amount = ExchangeIntegralToAmountOld(cboReduceIntegral.Text.Trim().ConvertToDecimal());

@@ -24,8 +24,6 @@ namespace Enhancement
 
         DataTable _dtMain = null;
 
-        DataTable _tempDt = null;
-
         #endregion
 
         #region 基础方法
